@@ -1,4 +1,5 @@
 using UnityEngine;
+using static System.FormattableString;
 
 /**
  * The game will not work if you didn't generate Levels JSON
@@ -27,11 +28,10 @@ public class GenerateLevelJson : MonoBehaviour
             var holes = levelPiece.Find("Holes");
             var portals = levelPiece.Find("Portals");
             var diamonds = levelPiece.Find("Diamonds");
-            // The bool interpolates as True or False, and the floats use the current culture's
-            // number format.
-            levelJson += $"\n\t\t\t\"IsEasyPiece\" : {levelPiecePrefab.GetComponent<LevelType>().IsEasy}, \n";
-            levelJson += $"\n\t\t\t\"LevelStartPosition\" : {levelStart.localPosition.z}, \n";
-            levelJson += $"\n\t\t\t\"LevelEndPosition\" : {levelEnd.localPosition.z}, \n";
+            // The bool interpolates as True or False, and the floats use the invariant culture.
+            levelJson += Invariant($"\n\t\t\t\"IsEasyPiece\" : {levelPiecePrefab.GetComponent<LevelType>().IsEasy}, \n");
+            levelJson += Invariant($"\n\t\t\t\"LevelStartPosition\" : {levelStart.localPosition.z}, \n");
+            levelJson += Invariant($"\n\t\t\t\"LevelEndPosition\" : {levelEnd.localPosition.z}, \n");
 
             //Spikes
             levelJson += "\n\t\t\t\"Spikes\":\n\t\t\t[";
@@ -44,16 +44,15 @@ public class GenerateLevelJson : MonoBehaviour
                     levelJson += "\n\t\t\t\t{";
                     levelJson += "\n\t\t\t\t\t\"Position\":";
                     levelJson += "\n\t\t\t\t\t\t{";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"x\": {spike.transform.localPosition.x}, ";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"z\": {spike.transform.localPosition.z}";
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"x\": {spike.transform.localPosition.x}, ");
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"z\": {spike.transform.localPosition.z}");
                     levelJson += "\n\t\t\t\t\t\t}";
                     levelJson += "\n\t\t\t\t},";
                 }
             }
 
-            // This removes the trailing comma, but if there are no active children it cuts the "["
-            // instead, leaving invalid JSON.
-            levelJson = levelJson.Substring(0, levelJson.Length - 1);
+            // This removes the trailing comma, if there was an active child.
+            levelJson = levelJson.TrimEnd(',');
             levelJson += "\n\t\t\t],";
 
             //Holes
@@ -65,21 +64,19 @@ public class GenerateLevelJson : MonoBehaviour
                     levelJson += "\n\t\t\t\t{";
                     levelJson += "\n\t\t\t\t\t\"Position\":";
                     levelJson += "\n\t\t\t\t\t\t{";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"x\": {hole.transform.localPosition.x}, ";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"z\": {hole.transform.localPosition.z}";
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"x\": {hole.transform.localPosition.x}, ");
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"z\": {hole.transform.localPosition.z}");
                     levelJson += "\n\t\t\t\t\t\t},";
                     levelJson += "\n\t\t\t\t\t\"Scale\":";
                     levelJson += "\n\t\t\t\t\t\t{";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"x\": {hole.transform.localScale.x}, ";
-                    // Scale z is written here, but HoleController reads localScale.y as the hole's
-                    // length at runtime.
-                    levelJson += $"\n\t\t\t\t\t\t\t \"z\": {hole.transform.localScale.z}";
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"x\": {hole.transform.localScale.x}, ");
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"z\": {hole.transform.localScale.z}");
                     levelJson += "\n\t\t\t\t\t\t}";
                     levelJson += "\n\t\t\t\t},";
                 }
             }
 
-            levelJson = levelJson.Substring(0, levelJson.Length - 1);
+            levelJson = levelJson.TrimEnd(',');
             levelJson += "\n\t\t\t],";
 
             //Portals
@@ -91,14 +88,14 @@ public class GenerateLevelJson : MonoBehaviour
                     levelJson += "\n\t\t\t\t{";
                     levelJson += "\n\t\t\t\t\t\"Position\":";
                     levelJson += "\n\t\t\t\t\t\t{";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"x\": {portal.transform.localPosition.x}, ";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"z\": {portal.transform.localPosition.z}";
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"x\": {portal.transform.localPosition.x}, ");
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"z\": {portal.transform.localPosition.z}");
                     levelJson += "\n\t\t\t\t\t\t}";
                     levelJson += "\n\t\t\t\t},";
                 }
             }
 
-            levelJson = levelJson.Substring(0, levelJson.Length - 1);
+            levelJson = levelJson.TrimEnd(',');
             levelJson += "\n\t\t\t],";
 
             //Diamonds
@@ -110,14 +107,14 @@ public class GenerateLevelJson : MonoBehaviour
                     levelJson += "\n\t\t\t\t{";
                     levelJson += "\n\t\t\t\t\t\"Position\":";
                     levelJson += "\n\t\t\t\t\t\t{";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"x\": {point.transform.localPosition.x}, ";
-                    levelJson += $"\n\t\t\t\t\t\t\t \"z\": {point.transform.localPosition.z}";
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"x\": {point.transform.localPosition.x}, ");
+                    levelJson += Invariant($"\n\t\t\t\t\t\t\t \"z\": {point.transform.localPosition.z}");
                     levelJson += "\n\t\t\t\t\t\t}";
                     levelJson += "\n\t\t\t\t},";
                 }
             }
 
-            levelJson = levelJson.Substring(0, levelJson.Length - 1);
+            levelJson = levelJson.TrimEnd(',');
             levelJson += "\n\t\t\t]";
             // After Diamonds the comma goes on the piece, not the array, because Diamonds is the
             // last key.
@@ -126,7 +123,7 @@ public class GenerateLevelJson : MonoBehaviour
 
 
         //Finish level piece loop
-        levelJson = levelJson.Substring(0, levelJson.Length - 1);
+        levelJson = levelJson.TrimEnd(',');
 
         levelJson += "\n\t]\n}\n";
 

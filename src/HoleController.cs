@@ -29,14 +29,12 @@ public class HoleController : GameElement
         setColliderSize = () =>
         {
             float width = transform.localScale.x;
-            float length = transform.localScale.y;
+            float length = transform.localScale.z;
             // The collider is shrunk relative to the scaled hole. Width 2 gives (2-0.4)/2 = 0.8,
             // so 0.2 units are trimmed per side; length 1 gives 0.8. A scale of 0.4 or less gives
             // zero or negative size.
             col.size = new Vector3((width - 0.4f) / width, col.size.y, (length - 0.2f) / length);
         };
-        // Size is computed once, so later rescaling of a pooled hole keeps this collider size.
-        setColliderSize();
     }
 
     private void Update()
@@ -50,8 +48,12 @@ public class HoleController : GameElement
         }
     }
 
+    /// <summary>
+    /// LevelManager calls this after setting the spawned hole's scale, so the collider follows it.
+    /// </summary>
     public override void Reset()
     {
         visible = false;
+        setColliderSize();
     }
 }
