@@ -1,5 +1,7 @@
 using System;
+using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 public class AdsManager : MonoBehaviour
 {
@@ -46,8 +48,8 @@ public class AdsManager : MonoBehaviour
     public Action<AdResult> adWatchCallback;
 
     /// <summary>
-    /// The callback is stored for later. Only an unknown ad type fails at once; for UnityAds and
-    /// Admob nothing here calls it back.
+    /// The callback is stored and called once the ad is over. Only an unknown ad type fails at
+    /// once.
     /// </summary>
     public void RequestAd(Action<AdResult> callback)
     {
@@ -56,8 +58,10 @@ public class AdsManager : MonoBehaviour
         switch (adType)
         {
             case (AdType.UnityAds):
+                ShowRewardedAd();
                 break;
             case (AdType.Admob):
+                ShowInterstitialAd();
                 break;
             default:
                 adWatchCallback(AdResult.Failed);
@@ -65,8 +69,47 @@ public class AdsManager : MonoBehaviour
         }
     }
 
+    //Unity Ads' rewarded video: only a finished video counts as watched
     public void ShowRewardedAd()
     {
+        var options = new ShowOptions();
+        options.resultCallback = (result) =>
+        {
+            switch (result)
+            {
+                case ShowResult.Finished:
+                    adWatchCallback(AdResult.Success);
+                    break;
+                case ShowResult.Skipped:
+                    adWatchCallback(AdResult.Skipped);
+                    break;
+                case ShowResult.Failed:
+                    adWatchCallback(AdResult.Failed);
+                    break;
+            }
+        };
+        Advertisement.Show("rewardedVideo", options);
+    }
+
+    //AdMob interstitial for this platform's ad unit, shown once loaded
+    void ShowInterstitialAd()
+    {
+        var gameConfigs = GameManager.Instance.gameConfigs;
+#if UNITY_IOS
+        string adUnitId = gameConfigs.admobIOSInterstitialAdUnityId;
+#else
+        string adUnitId = gameConfigs.admobAndroidInterstitialAdUnityId;
+#endif
+        InterstitialAd.Load(adUnitId, new AdRequest(), (ad, error) =>
+        {
+            if (error != null)
+            {
+                adWatchCallback(AdResult.Failed);
+                return;
+            }
+            ad.OnAdFullScreenContentClosed += () => adWatchCallback(AdResult.Success);
+            ad.Show();
+        });
     }
 
 }
