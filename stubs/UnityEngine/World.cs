@@ -144,13 +144,12 @@ namespace UnityEngine
             }
             foreach (var (a, b) in now.Where(pair => !touching.Contains(pair)).ToList())
             {
-                foreach (var behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToList())
+                foreach (var (self, other) in new[] { (a, b), (b, a) })
                 {
-                    Send(behaviour, "OnTriggerEnter", b);
-                }
-                foreach (var behaviour in b.gameObject.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Send(behaviour, "OnTriggerEnter", a);
+                    foreach (var behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToList())
+                    {
+                        Send(behaviour, "OnTriggerEnter", other);
+                    }
                 }
             }
             touching = now;
