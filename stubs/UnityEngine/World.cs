@@ -22,7 +22,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             foreach (var behaviour in World.behaviours.ToList())
             {
-                if (!behaviour.started && behaviour.isActiveAndEnabled && !behaviour.IsDestroyed)
+                if (!behaviour.started && behaviour.isActiveAndEnabled)
                 {
                     behaviour.started = true;
                     World.Send(behaviour, "Start");
@@ -31,20 +31,20 @@ namespace UnityEngine
             World.DetectTriggers();
             foreach (var behaviour in World.behaviours.ToList())
             {
-                if (behaviour.started && behaviour.isActiveAndEnabled && !behaviour.IsDestroyed)
+                if (behaviour.started && behaviour.isActiveAndEnabled)
                 {
                     World.Send(behaviour, "Update");
                 }
             }
             var due = World.invokes.Where(i => i.time <= Time.time).ToList();
             World.invokes.RemoveAll(due.Contains);
-            foreach (var invoke in due.Where(i => !i.target.IsDestroyed))
+            foreach (var invoke in due)
             {
                 World.Send(invoke.target, invoke.method);
             }
         }
 
-        // Destroys every object, so the next scene starts from nothing.
+        // Destroys every object, so the next scene starts from nothing; nothing else destroys.
         public static void Unload()
         {
             foreach (var o in World.objects)
@@ -130,7 +130,7 @@ namespace UnityEngine
         // OnTriggerEnter goes to both objects when two enabled colliders start to overlap.
         internal static void DetectTriggers()
         {
-            var live = colliders.Where(c => c.enabled && c.gameObject.activeInHierarchy && !c.IsDestroyed).ToList();
+            var live = colliders.Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < live.Count; i++)
             {
