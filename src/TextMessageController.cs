@@ -12,7 +12,7 @@ public class TextMessageController : MonoBehaviour
         message.color = col;
         
         //reset message position
-        message.transform.position = Vector3.zero;
+        message.transform.localPosition = Vector3.zero;
         
         // Alpha and position are restored before returning to the pool, so the next spawn starts
         // opaque.

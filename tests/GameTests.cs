@@ -108,7 +108,10 @@ public class GameTests
         Assert.Equal(1, ScoreManager.Instance.CurrentScore);
         Assert.Contains("HUD/Score: 1", Example.Describe());
         Assert.Contains("Sound: PassPortal", speaker.ToString());
-        Assert.Single(Object.FindObjectsOfType<TextMessageController>());
+        var message = Object.FindObjectsOfType<TextMessageController>().Single();
+        // Its animation ends in Reset, which puts the sprite back at the message's own origin.
+        message.Reset();
+        Assert.Equal(Vector3.zero, message.message.transform.localPosition);
         var passed = Object.FindObjectsOfType<PortalController>().Single(p => !p.scoreCollider.enabled);
         Assert.False(passed.visible);
 
