@@ -84,8 +84,7 @@ public class InputManager : Singleton<InputManager>
             {
                 hit = true;
             }
-            var ret = hit;
-            return ret;
+            return hit;
         }
     }
 

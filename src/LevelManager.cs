@@ -326,7 +326,7 @@ public class LevelManager : Singleton<LevelManager>
             {
                 if (isEasy != null)
                 {
-                    if ((bool)isEasy == levelPieceModels[i].IsEasy)
+                    if (isEasy == levelPieceModels[i].IsEasy)
                     {
                         return i;
                     }
