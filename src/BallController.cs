@@ -146,10 +146,10 @@ public class BallController : Singleton<BallController>
                     coll.transform.parent.GetComponent<PortalController>().DeactivatePortal();
                     
                     //show text message
-                    TextMessageController sparkle = LevelManager.Instance.textMessagePrefab.Spawn(
+                    TextMessageController textMessage = LevelManager.Instance.textMessagePrefab.Spawn(
                         coll.transform.parent.position
                     );
-                    sparkle.message.color = new Color(0.255f, 0.616f, 1f);
+                    textMessage.message.color = new Color(0.255f, 0.616f, 1f);
                     
                     AudioManager.Instance.PlaySound(AudioManager.SoundType.PassPortal);
                 }
