@@ -97,7 +97,7 @@ public class GameTests
         Assert.True(Camera.main.transform.position.x > 0.3f);
 
         Run("drag -150", "drag -150", "drag -150", "wait 0.5");
-        Assert.InRange(BallController.Instance.transform.position.x, -2.2f, -1.9f);
+        Assert.InRange(BallController.Instance.transform.position.x, -BallController.BallMaxPosition, -1.9f);
         Assert.True(BallController.Instance.ballIsNearBorder);
     }
 
